@@ -91,7 +91,7 @@ public class CardManager : MonoBehaviour
         // shows 6 and "650" also shows 6.
         Price.text = (int.Parse(GiftConfig.Instance.CardPrice) / 100).ToString();
         // The type argument is overwritten by the player's current mode.
-        if (dataManager.GetAccountData.playerMode == PlayerMode.Endless)
+        if (dataManager.GetAccountData.playerMode == AccountData.PlayerMode.Endless)
         {
             type = 0;
         }

@@ -1,0 +1,9 @@
+public static class GameTutorial
+{
+	public static void NextStep()
+	{
+		DataManager data = DataManager.Instance;
+		data.GetAccountData.tutorialComplete.Value += 1;
+		data.SaveToPlayerPrefabs();
+	}
+}
