@@ -123,14 +123,14 @@ public class CardManager : MonoBehaviour
         selectIndex = index;
         int baozIndex =0;
            // The upper bound is exclusive, so value runs from 0 to CountProb-1. With Probs 10, 20
-           // and 70: values 0–10 give card 0, 11–30 give card 1, and 31–99 give card 2.
+           // and 70: values 0–9 give card 0, 10–29 give card 1, and 30–99 give card 2.
            int value = UnityEngine.Random.Range(0, CountProb);
            int temp = 0;
            Debug.Log("selectIndex...." + selectIndex);
            for (int i = 0; i < CardsInfo.Length; i++)
            {
                temp += CardsInfo[i].Prob;
-               if (value <= temp)
+               if (value < temp)
                {
                    baozIndex = i;
                    break;
@@ -357,11 +357,11 @@ public class CardManager : MonoBehaviour
                         cards[i].StartCoroutine(cards[i].showCardInfo(1f, 10, 0.8f));
                 }
             }
-            // Awards by position: category i with the count shown on card i. This assumes at least
+            // Awards each card's own category with the count shown on it. This assumes at least
             // six cards.
             for (int i = 0; i < 6; i++)
             {
-                AddData(i, cards[i].cardInfo.GoodsCount);
+                AddData(cards[i].cardInfo.Index, cards[i].cardInfo.GoodsCount);
                 dataManager.GetGlobalGameData.SetRewardContentsData(cards[i].cardInfo.IconName[0], cards[i].cardInfo.GoodsCount.ToString(), 0, 0);
             }
             Debug.Log("弹框的数量。。。。。" + dataManager.GetGlobalGameData.rewardContentsDataQueue.Count);

@@ -66,7 +66,7 @@ public class MainMenuScene : MonoBehaviour
 			CameraManager.Instance.ShowLoading( false, true );
 		}
 		
-		// Queues reward popups only when the attendance popup reference is set.
+		// Queues reward popups when the attendance popup has been opened.
 		EveryDayContents();
 		if( PopupManager.Instance.IsOpenPopup( "myPackageStore" ) ||
 		   PopupManager.Instance.IsOpenPopup( "EveryDayAttend" ) ||
@@ -89,8 +89,7 @@ public class MainMenuScene : MonoBehaviour
 		DataManager.Instance.SaveToPlayerPrefabs();
 		int e1 = ( int )data.GetAccountData.tutorialComplete;
 			
-		// Both comparisons cannot hold at once, so this branch never runs.
-		if( e1 == 0 && e1 == 3) 
+		if( e1 == 0 || e1 == 3) 
 		{
 			data.GetStepData.mainMenuStep = GlobalData.MAINMENU_STEP.LOBBY;
 		}
@@ -307,6 +306,7 @@ public class MainMenuScene : MonoBehaviour
 
 	private void EveryDayContents()
 	{
+		EveyDayPopup = PopupManager.Instance.FindSavePrefab( "EveryDayAttend" );
 		if( EveyDayPopup != null )
 		{
 			EveryDayAttendPopup str = EveyDayPopup.GetComponent<EveryDayAttendPopup>();
