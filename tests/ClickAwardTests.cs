@@ -58,4 +58,16 @@ public class ClickAwardTests
         Assert.Equal(0, Play.Logged("ShowAD 16"));
         Assert.True(award.o2.activeSelf);
     }
+
+    [Fact]
+    public void ClosePopup_HidesTheObjectWithoutDestroyingIt()
+    {
+        Play.Reset();
+        Play.Enter("Title");
+        var award = UnityEngine.Object.FindObjectOfType<ClickAward>();
+        award.o1.SetActive(true);
+        Assert.True(Scenes.Tap("o1Close"));
+        Assert.False(award.o1.activeSelf);
+        Assert.False(award.o1 == null);
+    }
 }
