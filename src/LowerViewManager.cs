@@ -141,6 +141,10 @@ public class LowerViewManager : MonoBehaviour
 			// pilot.
 			charIndex = MainMenuScene.Instance.pilotManager.CurrentPilot;			
 		}
+		else
+		{
+			charIndex = BuyIndex;
+		}
 
 		BuyIndex = charIndex;
 		int pilotIndex = dataTable.st_character[ charIndex ].Index;

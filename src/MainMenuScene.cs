@@ -49,7 +49,10 @@ public class MainMenuScene : MonoBehaviour
 	
 	private void OnDestroy()
 	{
-		Instance = null;
+		if( Instance == this )
+		{
+			Instance = null;
+		}
 	}
 	
 	private IEnumerator Start()

@@ -56,7 +56,8 @@ public class TitleScene : MonoBehaviour
 
     void OnDestroy()
     {
-        Instance = null;
+        if (Instance == this)
+            Instance = null;
     }
 
     void Start()

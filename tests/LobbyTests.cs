@@ -111,6 +111,25 @@ public class LobbyTests
     }
 
     [Fact]
+    public void ChoosePilotAfterAPurchase_PutsTheBoughtRowIntoTheSlot()
+    {
+        var scene = Lobby(() => Play.Account.AddCharacterList(2));
+        scene.lowerViewManager.CharBuy = true;
+        scene.lowerViewManager.BuyIndex = 1;
+        Scenes.Tap("MainSelectBtn");
+        Assert.Equal(2u, Play.Account.mainCharacterIndex.Value);
+        Assert.False(scene.lowerViewManager.CharBuy);
+    }
+
+    [Fact]
+    public void SecondLobbyScript_RemovedWhileTheFirstStaysTheInstance()
+    {
+        var scene = Lobby();
+        PlayerLoop.Build(() => new GameObject("MainMenu2").AddComponent<MainMenuScene>());
+        Assert.Same(scene, MainMenuScene.Instance);
+    }
+
+    [Fact]
     public void Ready_LoadsTheGameOnce()
     {
         var scene = Lobby(() => Play.Account.AddCharacterList(2));
