@@ -15,9 +15,9 @@ public class ClickAward : MonoBehaviour
         // Kept across scene loads, so the day check in Awake runs once for this object rather than
         // on every scene.
         DontDestroyOnLoad(gameObject);
-        // Day key made of the year, month and day digits joined together. TimeRecord compares it
-        // with the key stored under "TimeAward".
-        sametime=DateTime.Now.Year.ToString()+DateTime.Now.Month.ToString()+DateTime.Now.Day.ToString();
+        // Day key made of the year and the two-digit month and day joined together. TimeRecord
+        // compares it with the key stored under "TimeAward".
+        sametime=DateTime.Now.Year.ToString()+DateTime.Now.Month.ToString("00")+DateTime.Now.Day.ToString("00");
         TimeRecord();
     }
     // Update is called once per frame

@@ -19,7 +19,7 @@ public class ClickAwardTests
         return award;
     }
 
-    static string Today => DateTime.Now.Year.ToString() + DateTime.Now.Month + DateTime.Now.Day;
+    static string Today => DateTime.Now.ToString("yyyyMMdd");
 
     [Fact]
     public void DailyDiamonds_FiveClaimsADayThenClaimedNotice()
