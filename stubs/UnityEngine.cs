@@ -240,10 +240,9 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null;
+        public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
-        public void UnPause() => isPlaying = clip != null;
+        public void UnPause() { }
     }
 
     public class Animator : Behaviour
