@@ -192,7 +192,6 @@ public class CardManager : MonoBehaviour
         // IconNameNumber indexes IconName, so the item prize needs at least four icon names.
         PopupManager.Instance.OpenPurchaseConfirmPopup(cards[selectIndex].cardInfo.IconName[IconNameNumber], "x" + cards[selectIndex].cardInfo.GoodsCount);
 
-        string IconName = cards[selectIndex].cardInfo.IconName[IconNameNumber];
         int index = cards[selectIndex].cardInfo.Index;
         int GoodsCount = cards[selectIndex].cardInfo.GoodsCount;
         AddData(index, GoodsCount);
@@ -210,7 +209,6 @@ public class CardManager : MonoBehaviour
     }
     public void getAll()
     {
-        DataManager dataManager = DataManager.Instance;
         Debug.Log("CardPayCode..." + GlobalData.GiftConfig.Instance.CardPayCode);
         Debug.Log("CardPayCode..." + GlobalData.GiftConfig.Instance.CardPrice);
         // The config pay code and price are sent, and the result arrives in SDKBuy.

@@ -164,7 +164,7 @@ public class EveryDayAttendPopup : BasePopup
 		for( int i = 0; i < dataTable.st_everydayattend.Count; ++i )
 		{
 			// 보상 받은거는 테이블에 State값 체크 
-			if( ( long ) data.GetAccountData.dateData.everydayIndex == dataTable.st_everydayattend[ i ].Index )
+			if( data.GetAccountData.dateData.everydayIndex == dataTable.st_everydayattend[ i ].Index )
 			{
 				if( dataTable.st_everydayattend[ i ].GiftState == true )
 				{

@@ -12,7 +12,6 @@ public class InfoControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        int angle_y = ((int)transform.eulerAngles.y) % 360;
         // All child renderers are hidden while the Y rotation is between 90 and 270 degrees, so
         // nothing is drawn while the card faces away.
         if (transform.eulerAngles.y > 90 &&

@@ -15,7 +15,6 @@ public class LineEffect : MonoBehaviour
 	private void OnLineEffectActive()
 	{
 		DataManager data = DataManager.Instance;
-		int playerType = (int)data.GetAccountData.tutorialComplete;
 
 		System.Action NextAction = delegate()
 		{

@@ -85,9 +85,8 @@ public class LowerViewManager : MonoBehaviour
 		while( currentTime < 1.0f )
 		{
 			currentTime += GameTimer.smoothDeltaTime;
-			float t = currentTime;
-			// The last step can overshoot 1.0; Lerp clamps t, so the final text equals score.
-			int num = ( int ) Mathf.Lerp( 0.0f, score, t );
+			// The last step can overshoot 1.0; Lerp clamps currentTime, so the final text equals score.
+			int num = ( int ) Mathf.Lerp( 0.0f, score, currentTime );
 			scoreText.text = num.ToString();
 			yield return 0;
 		}
@@ -148,10 +147,6 @@ public class LowerViewManager : MonoBehaviour
 
 		BuyIndex = charIndex;
 		int pilotIndex = dataTable.st_character[ charIndex ].Index;
-
-		if( !data.GetAccountData.FindCharacterFromList( pilotIndex ) )
-		{
-		}
 
 		// Changes are rendered and saved only for an owned pilot.
 		if( data.GetAccountData.FindCharacterFromList( pilotIndex ) )
@@ -241,15 +236,13 @@ public class LowerViewManager : MonoBehaviour
 	{
 		if( mainChar == - 1 ) return 0;
 
-		int returnValue = DataManager.Instance.dataTable.st_character[ mainChar ].Index;
-		return returnValue;
+		return DataManager.Instance.dataTable.st_character[ mainChar ].Index;
 	}
 
 	public int GetSubCharacterIndex()
 	{
 		if( subChar == - 1 ) return 0;
 
-		int returnValue = DataManager.Instance.dataTable.st_character[ subChar ].Index;
-		return returnValue;
+		return DataManager.Instance.dataTable.st_character[ subChar ].Index;
 	}
 }

@@ -86,7 +86,6 @@ public class MainMenuScene : MonoBehaviour
 	{
 		
 		DataManager data = DataManager.Instance;
-		int playerType = ( int )data.GetAccountData.tutorialComplete;
 		Debug.Log("主界面弹礼包游戏过关(返回仓库);39");		
 		data.StarGiftBab(39);		
 		DataManager.Instance.SaveToPlayerPrefabs();
@@ -173,8 +172,7 @@ public class MainMenuScene : MonoBehaviour
 		{
 			DataManager.Instance.GetGlobalGameData.packageStoreActive = true;
 
-			GameObject obj = PopupManager.Instance.OpenPopup( "myPackageStore", 0, null, null );
-			myPackageStorePopup Popup = obj.GetComponent<myPackageStorePopup>();
+			PopupManager.Instance.OpenPopup( "myPackageStore", 0, null, null );
 
 		}
 		else//튜토리얼 시작
@@ -382,8 +380,7 @@ public class MainMenuScene : MonoBehaviour
 	{
 		DataManager data = DataManager.Instance;
 		Debug.Log("幸运小礼包弹礼包");		
-		int n0 = 15;		
-		data.GiftBag(n0);		
+		data.GiftBag(15);		
 		// Opening the small gift bag clears CloseBox, which the stage flow sets to true.
 		DataManager.Instance.GetAccountData.CloseBox = false;
 		DataManager.Instance.SaveToPlayerPrefabs();

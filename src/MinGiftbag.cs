@@ -19,8 +19,7 @@ public class MinGiftbag : MonoBehaviour {
         Debug.Log("幸运小礼包弹礼包");
 
         // Gift bag 15 is opened first. CloseBox is then cleared and everything is saved.
-        int a = 15;
-      dataManager.GiftBag(a,null,null);
+      dataManager.GiftBag(15,null,null);
         DataManager.Instance.GetAccountData.CloseBox = false;
        DataManager.Instance.SaveToPlayerPrefabs();
     }

@@ -113,10 +113,8 @@ public class NormalInfoText : MonoBehaviour
 		
 		DataTable data = DataManager.Instance.dataTable;
 		
-		System.Collections.Generic.List<int> l = data.st_constant_value[0].LobbyPresent;
-		
 		Debug.Log("弹出礼包33");
 		
-		PopupManager.Instance.OpenPopup( "PackageStore", 0, null, null, PackageStorePopup.PACKAGE_STATE.SOLO, 0, l );
+		PopupManager.Instance.OpenPopup( "PackageStore", 0, null, null, PackageStorePopup.PACKAGE_STATE.SOLO, 0, data.st_constant_value[0].LobbyPresent );
 	}
 }

@@ -76,10 +76,6 @@ public class TitleScene : MonoBehaviour
             return;
         }
 
-        GlobalData.GiftConfig giftConfig = GlobalData.GiftConfig.Instance;
-
-        DataTable dt = DataManager.Instance.dataTable;
-    
         ADControl.ShowAd(3);
         ADControl.ShowAd(13);
 
@@ -272,9 +268,7 @@ public class TitleScene : MonoBehaviour
     {
         dataManager.HaWeiYanZheng = true;
         titleSound.PlayOneShotAudio("Button_04", eSoundType.FX);
-        var Popup = PopupManager.Instance.OpenPopup("myPackageStore", 0, null, null, new object[0]);
-        myPackageStorePopup a = Popup.GetComponent<myPackageStorePopup>();
-
+        PopupManager.Instance.OpenPopup("myPackageStore", 0, null, null, new object[0]);
     }
     void NextScene()
     {
@@ -382,8 +376,6 @@ public class TitleScene : MonoBehaviour
 
     public void GiftBag()
     {
-        int itutorialComplete = (int)dataManager.GetAccountData.tutorialComplete.Value;
-
                 //为提审版本做限制。
                 if (SDKControl.checkApk())
                 {
@@ -416,7 +408,6 @@ public class TitleScene : MonoBehaviour
 	{
 		// Calls the static Java method "HuaWai" with no arguments; a return value of 1 means the
 		// check passed.
-		int istatus = instance_JClass.CallStatic<int>("HuaWai", new object[0]);
-		return istatus;
+		return instance_JClass.CallStatic<int>("HuaWai", new object[0]);
 	}
 }
