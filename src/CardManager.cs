@@ -121,7 +121,7 @@ public class CardManager : MonoBehaviour
         Debug.Log(index);
         open = false;
         selectIndex = index;
-        int baozIndex =0;
+        int prizeIndex =0;
            // The upper bound is exclusive, so value runs from 0 to CountProb-1. With Probs 10, 20
            // and 70: values 0–9 give card 0, 10–29 give card 1, and 30–99 give card 2.
            int value = UnityEngine.Random.Range(0, CountProb);
@@ -132,15 +132,15 @@ public class CardManager : MonoBehaviour
                temp += CardsInfo[i].Prob;
                if (value < temp)
                {
-                   baozIndex = i;
+                   prizeIndex = i;
                    break;
                }
            }
 
-        Debug.Log(baozIndex);
+        Debug.Log(prizeIndex);
             // Only prize 2, the item prize, draws a random icon. Range(0, 4) gives 0 to 3, so icon
             // 4 is never drawn here.
-            if (baozIndex == 2)
+            if (prizeIndex == 2)
             {
                 IconNameNumber = UnityEngine.Random.Range(0, 4);
             }
@@ -152,19 +152,19 @@ public class CardManager : MonoBehaviour
         int index1 = 0;
 
         // The picked card gets the drawn prize. The other cards fill in order while skipping
-        // baozIndex, so each prize appears once. With six cards and baozIndex 2, they get prizes
+        // prizeIndex, so each prize appears once. With six cards and prizeIndex 2, they get prizes
         // 0, 1, 3, 4 and 5.
         for (int i = 0; i < cards.Length; i++)
         {
             if (i == index)
             {
-                cards[i].setShowInfo(CardsInfo[baozIndex]);
+                cards[i].setShowInfo(CardsInfo[prizeIndex]);
                
                 cards[i].StartCoroutine(cards[i].showCardInfo(0f, 10,0.8f));     
             }
             else
             {
-                if (index1 == baozIndex)
+                if (index1 == prizeIndex)
                 {
                     index1++;
                 }
@@ -261,10 +261,10 @@ public class CardManager : MonoBehaviour
         DataManager dataManager = DataManager.Instance;
         // Both fish counts are read and raised before the switch, but only the one matching index
         // is written back.
-        int matial00 = dataManager.GetAccountData.GetMaterial(1);
-        int matial02 = dataManager.GetAccountData.GetMaterial(3);
-        matial00 += goodsCount;
-        matial02 += goodsCount;
+        int material1 = dataManager.GetAccountData.GetMaterial(1);
+        int material3 = dataManager.GetAccountData.GetMaterial(3);
+        material1 += goodsCount;
+        material3 += goodsCount;
         // index selects the prize category from 0 to 5. Any other value only refreshes the text
         // and saves.
         switch (index)
@@ -307,12 +307,12 @@ public class CardManager : MonoBehaviour
 
             case 3:      //鱼
 
-                dataManager.GetAccountData.SetMaterial(1, matial00);     //普鱼
+                dataManager.GetAccountData.SetMaterial(1, material1);     //普鱼
                 break;
 
             case 4:     //神龙鱼
 
-                dataManager.GetAccountData.SetMaterial(3, matial02);     //神龙鱼
+                dataManager.GetAccountData.SetMaterial(3, material3);     //神龙鱼
                 break;
 
             case 5:      //芝麻

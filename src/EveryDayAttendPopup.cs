@@ -88,14 +88,14 @@ public class EveryDayAttendPopup : BasePopup
 		List< DataTable.ST_EVERYDAYATTEND > everyDayList = dataTable.st_everydayattend;
 
 		// Stays 0 when no row matches everydayIndex, so the first table row is used as a fallback.
-		int n0 = 0;
+		int row = 0;
 
 		//DayList st_eveyDayList 비교
 		for( int i = 0; i < everyDayList.Count; ++i )
 		{
 			if( everyDayList[i].Index == accountData.dateData.everydayIndex )
 			{
-				n0 = i;
+				row = i;
 				break;
 			}
 		}
@@ -103,24 +103,24 @@ public class EveryDayAttendPopup : BasePopup
 		//st_eveydaylist에 순차적으로 비교 후 진행
 		//GetEveyDayReward에 값으로 결정
 		if( accountData.dateData.todayAttend == true &&
-		    everyDayList[ n0 ].GiftState == true )
+		    everyDayList[ row ].GiftState == true )
 		{
-			accountData.AddCharacterList( everyDayList[ n0 ].Character );
-			accountData.AddWeaponPartsList( everyDayList[ n0 ].WeaponParts );
-			accountData.SaveJewel( everyDayList[n0].Jewel );  // 보석지급
+			accountData.AddCharacterList( everyDayList[ row ].Character );
+			accountData.AddWeaponPartsList( everyDayList[ row ].WeaponParts );
+			accountData.SaveJewel( everyDayList[row].Jewel );  // 보석지급
 
-			for( int i = 0; i < everyDayList[ n0 ].MaterialIndex.Count; ++i ) 
+			for( int i = 0; i < everyDayList[ row ].MaterialIndex.Count; ++i ) 
 			{
 				// Every listed material gets the same MaterialCount.
-				accountData.SetMaterial( everyDayList[n0].MaterialIndex[i], everyDayList[n0].MaterialCount );
+				accountData.SetMaterial( everyDayList[row].MaterialIndex[i], everyDayList[row].MaterialCount );
 			}
 
 			// Counters are unsigned; a negative table value cast to uint wraps to a very large
 			// number.
-			accountData.itemData.shopItem[ 0 ] += ( uint ) everyDayList[ n0 ].Max;
-			accountData.itemData.shopItem[ 1 ] += ( uint ) everyDayList[ n0 ].Shield;
-			accountData.itemData.respawnCount += ( uint ) everyDayList[ n0 ].Revive;
-			accountData.itemData.skillChargeCount += ( uint ) everyDayList[ n0 ].Skill;
+			accountData.itemData.shopItem[ 0 ] += ( uint ) everyDayList[ row ].Max;
+			accountData.itemData.shopItem[ 1 ] += ( uint ) everyDayList[ row ].Shield;
+			accountData.itemData.respawnCount += ( uint ) everyDayList[ row ].Revive;
+			accountData.itemData.skillChargeCount += ( uint ) everyDayList[ row ].Skill;
 			
 			data.SaveToPlayerPrefabs();
 			// Flags SetContents to queue the reward popups once.
@@ -159,7 +159,7 @@ public class EveryDayAttendPopup : BasePopup
 
 		DataManager data = DataManager.Instance;
 		DataTable dataTable = data.dataTable;
-		int n0 = 0;
+		int row = 0;
 
 		for( int i = 0; i < dataTable.st_everydayattend.Count; ++i )
 		{
@@ -168,7 +168,7 @@ public class EveryDayAttendPopup : BasePopup
 			{
 				if( dataTable.st_everydayattend[ i ].GiftState == true )
 				{
-					n0 = i;
+					row = i;
 					break;
 				}
 				else
@@ -182,28 +182,28 @@ public class EveryDayAttendPopup : BasePopup
 
 		// Character takes priority over weapon parts; a row with both only announces the
 		// character.
-		int n1 = dataTable.st_everydayattend[ n0 ].Character;
-		int n2 = dataTable.st_everydayattend[ n0 ].WeaponParts;
-		if( n1 != 0 ) 
+		int character = dataTable.st_everydayattend[ row ].Character;
+		int weaponParts = dataTable.st_everydayattend[ row ].WeaponParts;
+		if( character != 0 ) 
 		{
-			if( data.GetAccountData.FindCharacterFromList( n1 ) ) 
+			if( data.GetAccountData.FindCharacterFromList( character ) ) 
 			{
-				AddData( 1, n0, 1, n1 );
+				AddData( 1, row, 1, character );
 			}
 		}
-		else if( dataTable.st_everydayattend[ n0 ].WeaponParts != 0 )
+		else if( dataTable.st_everydayattend[ row ].WeaponParts != 0 )
 		{
-			if( data.GetAccountData.FindWeaponPartsList( n2 ) ) 
+			if( data.GetAccountData.FindWeaponPartsList( weaponParts ) ) 
 			{
-				AddData( 1, n0, 2, n2 );
+				AddData( 1, row, 2, weaponParts );
 			}
 		}
 		else
 		{
-			AddData( 1, n0 );
+			AddData( 1, row );
 		}
-		// With n4 = 1 and n0 = 4 this queues entries for IconName indices 1 to 3.
-		AddData( 4, n0, 0, 0, 1 );		
+		// With start = 1 and end = 4 this queues entries for IconName indices 1 to 3.
+		AddData( 4, row, 0, 0, 1 );		
 	
 		
 		if( data.GetGlobalGameData.rewardContentsDataQueue.Count > 0 ) 
@@ -214,10 +214,10 @@ public class EveryDayAttendPopup : BasePopup
 	}
 
 	/// <summary>
-	/// Queues reward entries for IconName and Description indices n4 up to n0 - 1 of table row n1;
-	/// n2 and n3 are passed through unchanged.
+	/// Queues reward entries for IconName and Description indices start up to end - 1 of the table row;
+	/// type and index are passed through unchanged.
 	/// </summary>
-	private void AddData( int n0, int n1, int n2 = 0, int n3 = 0, int n4 = 0 ) 
+	private void AddData( int end, int row, int type = 0, int index = 0, int start = 0 ) 
 	{
 		Debug.Log("这里8");
 		DataManager data = DataManager.Instance;
@@ -225,12 +225,12 @@ public class EveryDayAttendPopup : BasePopup
 		string iconStr = null;
 		string descStr = null;
 		// Zero-based day number, e.g. everydayIndex 5 gives 4.
-		int n5 = ( int ) data.GetAccountData.dateData.everydayIndex - 1;
-		for( int i = n4; i < n0;++i ) 
+		int day = ( int ) data.GetAccountData.dateData.everydayIndex - 1;
+		for( int i = start; i < end;++i ) 
 		{
-			iconStr = dataTable.st_everydayattend[ n1 ].IconName[ i ];
-			descStr = data.GetString( dataTable.st_everydayattend[ n1 ].Description[ i ] ) + subPopup.Cnt( n5, iconStr );
-			data.GetGlobalGameData.SetRewardContentsData( iconStr, descStr, n2, n3 );
+			iconStr = dataTable.st_everydayattend[ row ].IconName[ i ];
+			descStr = data.GetString( dataTable.st_everydayattend[ row ].Description[ i ] ) + subPopup.Cnt( day, iconStr );
+			data.GetGlobalGameData.SetRewardContentsData( iconStr, descStr, type, index );
 		}
 	}
 }

@@ -89,19 +89,19 @@ public class MainMenuScene : MonoBehaviour
 		Debug.Log("主界面弹礼包游戏过关(返回仓库);39");		
 		data.StarGiftBab(39);		
 		DataManager.Instance.SaveToPlayerPrefabs();
-		int e1 = ( int )data.GetAccountData.tutorialComplete;
+		int tutorialComplete = ( int )data.GetAccountData.tutorialComplete;
 			
-		if( e1 == 0 || e1 == 3) 
+		if( tutorialComplete == 0 || tutorialComplete == 3) 
 		{
 			data.GetStepData.mainMenuStep = GlobalData.MAINMENU_STEP.LOBBY;
 		}
 		
-		if( e1 == 6 ) 
+		if( tutorialComplete == 6 ) 
 		{
 			data.GetStepData.mainMenuStep = GlobalData.MAINMENU_STEP.OPEN_UPGRADEPOPUP;
 		}
 		
-		if( e1 == 8 ) 
+		if( tutorialComplete == 8 ) 
 		{
 			data.GetStepData.mainMenuStep = GlobalData.MAINMENU_STEP.GO_STAGESELECT;
 		}		
@@ -116,10 +116,10 @@ public class MainMenuScene : MonoBehaviour
 
 		}
 		else if( data.GetGlobalGameData.packageStoreActive == false &&
-		    e1 != 0 &&
-		    e1 != 3 &&
-		    e1 != 6 &&
-		    e1 != 8 )
+		    tutorialComplete != 0 &&
+		    tutorialComplete != 3 &&
+		    tutorialComplete != 6 &&
+		    tutorialComplete != 8 )
 		{
 			data.GetGlobalGameData.packageStoreActive = true;
 		}
@@ -166,9 +166,9 @@ public class MainMenuScene : MonoBehaviour
 	{
 		DataManager data = DataManager.Instance;
 		
-		int playerType = ( int )data.GetAccountData.tutorialComplete;
+		int tutorialComplete = ( int )data.GetAccountData.tutorialComplete;
 		
-		if( playerType != 0 ) //튜토리얼 진행 중이 아니면 팝업 오픈
+		if( tutorialComplete != 0 ) //튜토리얼 진행 중이 아니면 팝업 오픈
 		{
 			DataManager.Instance.GetGlobalGameData.packageStoreActive = true;
 
@@ -184,11 +184,11 @@ public class MainMenuScene : MonoBehaviour
 	private void TutorialStart()
 	{
 		DataManager data = DataManager.Instance;
-		int e = ( int )data.GetAccountData.tutorialComplete;
-		Debug.Log("输出的数量。。。。" + e);
+		int tutorialComplete = ( int )data.GetAccountData.tutorialComplete;
+		Debug.Log("输出的数量。。。。" + tutorialComplete);
 		// tutorialComplete selects the step: 0 pilot, 3 or 4 upgrade, 6 jewel, 8 stage; any other
 		// value opens nothing.
-		if( e == 0 )//파일럿 선택 튜토리얼
+		if( tutorialComplete == 0 )//파일럿 선택 튜토리얼
 		{
 			PopupManager.Instance.OpenPopup( "Tutorial", 0, null, null, "Tutorial01");
 			
@@ -197,7 +197,7 @@ public class MainMenuScene : MonoBehaviour
 			ADControl.ShowAd( 1 );
 			
 		}
-		else if ( e == 3 || e == 4 )//강화 튜토리얼
+		else if ( tutorialComplete == 3 || tutorialComplete == 4 )//강화 튜토리얼
 		{			
 			// The upgrade tutorial forces main slot 1 and an empty sub slot.
 			data.GetAccountData.SaveMainCharacterSlot( 1 );
@@ -208,14 +208,14 @@ public class MainMenuScene : MonoBehaviour
 			data.GetInGameData.stageSelectIndex = 0;			
 			Debug.Log("这里。。。。Tutorial02" );
 		}
-		else if( e == 6 )//보석 튜토리얼
+		else if( tutorialComplete == 6 )//보석 튜토리얼
 		{				
 			PopupManager.Instance.OpenPopup( "Tutorial", 0, null, null, "Tutorial03" );
 			GameTutorial.NextStep ();
 			data.GetInGameData.stageSelectIndex = 0;			
 			Debug.Log("这里。。。。Tutorial03");
 		}
-		else if( e == 8 )//스테이지 튜토리얼
+		else if( tutorialComplete == 8 )//스테이지 튜토리얼
 		{			
 			// Players not in BossMode get BossTutorial, which does not advance the tutorial step.
 			if( data.GetAccountData.playerMode != AccountData.PlayerMode.BossMode ) 
@@ -310,8 +310,8 @@ public class MainMenuScene : MonoBehaviour
 		EveyDayPopup = PopupManager.Instance.FindSavePrefab( "EveryDayAttend" );
 		if( EveyDayPopup != null )
 		{
-			EveryDayAttendPopup str = EveyDayPopup.GetComponent<EveryDayAttendPopup>();
-			str.SetContents();
+			EveryDayAttendPopup popup = EveyDayPopup.GetComponent<EveryDayAttendPopup>();
+			popup.SetContents();
 		}
 	}
 

@@ -91,13 +91,13 @@ public class NormalInfoText : MonoBehaviour
 		
 		for( int i = 0; i < data.st_constant_value[ 0 ].LobbyPresent.Count; ++i ) 
 		{
-			int n1 = data.st_constant_value[0].LobbyPresent[i];
+			int packageIndex = data.st_constant_value[0].LobbyPresent[i];
 			
-			if( popup.PackageBuyState( n1 ) == false )
+			if( popup.PackageBuyState( packageIndex ) == false )
 			{
 				for( int j = 0; j < data.st_package.Count; ++j ) 
 				{
-					if( n1 == data.st_package[ j ].Index ) 
+					if( packageIndex == data.st_package[ j ].Index ) 
 					{
 						return;
 					}				

@@ -349,12 +349,12 @@ public class TitleScene : MonoBehaviour
             ShowCharacter[i].SetActive(false);
         }
         int Index = -1;
-        DataTable xdt = DataManager.Instance.dataTable;
+        DataTable dataTable = DataManager.Instance.dataTable;
         // The loop does not stop at a match, so if two rows share the same Index the last one
         // wins.
-        for (int i = 0; i < xdt.st_character.Count; i++)
+        for (int i = 0; i < dataTable.st_character.Count; i++)
         {
-            if (xdt.st_character[i].Index == (int)DataManager.Instance.GetAccountData.mainCharacterIndex.Value)
+            if (dataTable.st_character[i].Index == (int)DataManager.Instance.GetAccountData.mainCharacterIndex.Value)
             {
                 Index = i;
             }
@@ -363,7 +363,7 @@ public class TitleScene : MonoBehaviour
         // shown instead; an empty table throws on the next line.
         if (Index < 0)
             Index = 0;
-       int CharacterIndex =  xdt.st_character[Index].Index;
+       int CharacterIndex =  dataTable.st_character[Index].Index;
 
         // ShowCharacter is indexed by the table's Index minus one, so the chosen entry's Index
         // must lie between 1 and ShowCharacter.Length; an Index of 0 or above the array length
